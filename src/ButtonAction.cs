@@ -427,9 +427,9 @@ public class ButtonAction : MonoBehaviour {
     }
     /// <summary>
     /// Returns a launch velocity along a 45-degree line toward the target's horizontal direction,
-    /// with speed sqrt(g times (horizontal distance plus height difference)). For example, with g
-    /// at 9.81, 30 across and 32 down gives a distance of -2, and the square root of a negative
-    /// number is NaN.
+    /// with the speed whose arc passes through the target: sqrt(g d^2 / (d - h)) for a horizontal
+    /// distance d and height difference h. For example, with g at 9.81, 30 across and 32 down gives
+    /// about 11.9.
     /// </summary>
     private Vector2 throwBomb(Vector3 target)
     {
@@ -448,9 +448,7 @@ public class ButtonAction : MonoBehaviour {
         // normalised.
         toTarget.y = distance;
 
-        distance += targetY;
-
-        float velocity = Mathf.Sqrt(distance * gravity);
+        float velocity = Mathf.Sqrt(gravity * distance * distance / (distance - targetY));
 
         // speed * normalized
         return velocity * toTarget.normalized;

@@ -22,7 +22,7 @@ public class EnemyControl : MonoBehaviour
 
     public float sight = 6f;
     public float runSpeed = 3f;
-    public float pushSpeed = 1f;
+    public float pushSpeed = 0.5f;
     public float hitRate = 0.5f;
 
     Animator _animator;
@@ -43,14 +43,16 @@ public class EnemyControl : MonoBehaviour
     {
         if (col.name.IndexOf("Player") >= 0)
         {
+            // The first strike comes one interval after touching.
             isTouchPlayer = true;
+            timeToHit = Time.time + 1 / hitRate;
         }
-        // Bullets, rockets, thunder, fire and the power beam hurt like a bullet.
+        // Bullets, rockets, thunder, fire and the power beam hurt like a bullet; the enemy reels as
+        // from a head hit.
         else if (col.name.IndexOf("Bullet") >= 0 || col.name.IndexOf("rocket") >= 0 || col.name.IndexOf("thunder") >= 0
             || col.name.IndexOf("fire") >= 0 || col.name.IndexOf("Line") >= 0)
         {
             isBulletDamage = true;
-            isHead = true;
         }
     }
 
@@ -81,15 +83,15 @@ public class EnemyControl : MonoBehaviour
         }
         else if (isFloor)
         {
-            StartCoroutine(PlayHit("Floor"));
+            StartCoroutine(PlayHit("Floor", 3));
         }
-        else if (isHead)
+        else if (isHead || isBulletDamage)
         {
-            StartCoroutine(PlayHit("Head"));
+            StartCoroutine(PlayHit("Head", 2));
         }
         else if (isStomach)
         {
-            StartCoroutine(PlayHit("Stomach"));
+            StartCoroutine(PlayHit("Stomach", 1));
         }
         else if (player != null)
         {
@@ -128,27 +130,33 @@ public class EnemyControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the hit state for its clip ("Floor" is followed by "GetUp"), then clears the flags. A
-    /// bullet's damage is taken once per hit reaction.
+    /// Plays the hit state for its clip ("Floor" is followed by "GetUp"), then clears its flag; a
+    /// flag set meanwhile starts the next reaction. A bullet's damage is taken once per reaction.
     /// </summary>
-    IEnumerator PlayHit(string animName)
+    IEnumerator PlayHit(string animName, int kind)
     {
         isReel = true;
         if (isBulletDamage)
         {
             CurrentEnemyBlood -= damageBullet;
+            isBulletDamage = false;
         }
         _animator.Play(Animator.StringToHash(animName));
         yield return new WaitForSeconds(_animator.GetCurrentAnimatorStateInfo(0).length);
-        if (animName == "Floor" && !isDie)
+        if (kind == 1)
+        {
+            isStomach = false;
+        }
+        else if (kind == 2)
+        {
+            isHead = false;
+        }
+        else if (!isDie)
         {
             _animator.Play(Animator.StringToHash("GetUp"));
             yield return new WaitForSeconds(_animator.GetCurrentAnimatorStateInfo(0).length);
+            isFloor = false;
         }
-        isHead = false;
-        isStomach = false;
-        isFloor = false;
-        isBulletDamage = false;
         isReel = false;
     }
 

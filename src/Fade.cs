@@ -34,11 +34,13 @@ public class Fade : MonoBehaviour
     IEnumerator FadeOut(SpriteRenderer sprite)
     {
         Color color = sprite.color;
-        while (color.a > 0)
+        for (float time = 0; time < fadeTime; time += Time.deltaTime)
         {
-            yield return null;
-            color.a -= Time.deltaTime / fadeTime;
+            color.a = 1 - time / fadeTime;
             sprite.color = color;
+            yield return null;
         }
+        color.a = 0;
+        sprite.color = color;
     }
 }

@@ -98,9 +98,7 @@ public class PlayerAction : MonoBehaviour
     private IEnumerator punchPowerIEnumerator;
     public int CurrenManaPower
     {
-        // The getter always returns 100, so the "== 100" checks in Update pass whenever the power
-        // input is held; currentMana holds the tracked value.
-        get { return 100; }
+        get { return currentMana; }
         set
         {
             // Values below 100 are stored as-is; the bar and the coroutine reset only happen when
@@ -253,8 +251,7 @@ public class PlayerAction : MonoBehaviour
         // right.
         maxXvalueMana = (manaTransform.localPosition.x + manaTransform.rect.width);
         energyPercent.text = string.Empty;
-        // Setting 100 here starts the full-mana flashing at spawn, because the getter reports a
-        // full bar from the start.
+        // Mana starts full: setting 100 here starts the full-mana flashing at spawn.
         CurrenManaPower = 100;
     }
 
@@ -382,6 +379,14 @@ public class PlayerAction : MonoBehaviour
                 InstanceHitLight2(col.transform, 0, 0.8f);
                 InstanceBloodHight(col.transform, 1, 0.8f);
                 col.gameObject.GetComponentInChildren<EnemyControl>().CurrentEnemyBlood -= damageHead;
+                CurrenManaPower+=2;
+            }
+            else if (ButtonAction.listWeapon[ButtonAction.weaponIndex] <= 6)
+            {
+                // Melee weapons (ids 1 to 6) land like a fist hit, with the sword blood and damage.
+                col.gameObject.GetComponentInChildren<EnemyControl>().isHead = true;
+                InstanceBloodSword(col.transform, 1, 0.8f);
+                col.gameObject.GetComponentInChildren<EnemyControl>().CurrentEnemyBlood -= damageSword1;
                 CurrenManaPower+=2;
             }
 
@@ -905,7 +910,7 @@ public class PlayerAction : MonoBehaviour
             }
             else if (isPower || Input.GetKey(KeyCode.I))
             {
-                // This compares the getter, which is always 100, so the test here always passes.
+                // A power move needs full mana.
                 if (CurrenManaPower == 100)
                 {
                     bg1.color = Color.red;
@@ -927,6 +932,7 @@ public class PlayerAction : MonoBehaviour
                     bg2.color = Color.black;
                     bg3.color = Color.black;
                     _animator.Play(Animator.StringToHash("thunder"));
+                    StartCoroutine(startThunderSound(thunderSound1));
                     StartCoroutine(CoolPowerAction(true));
                     CurrenManaPower = 0;
                 }

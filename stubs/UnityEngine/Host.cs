@@ -45,7 +45,8 @@ namespace UnityEngine
         // Scenes get build indices in the order they are added.
         public static void AddScene(string name, Action build)
         {
-            sceneNames.Add(name);
+            if (!builders.ContainsKey(name))
+                sceneNames.Add(name);
             builders[name] = build;
         }
 
@@ -149,7 +150,8 @@ namespace UnityEngine
             {
                 objects.Remove(g);
                 g.components.ForEach(c => c.destroyed = true);
-                g.transform.children.ForEach(c => Remove(c.gameObject));
+                foreach (Transform child in g.transform.children.ToArray())
+                    Remove(child.gameObject);
                 if ((object)g.transform.parent != null)
                     g.transform.parent.children.Remove(g.transform);
             }
