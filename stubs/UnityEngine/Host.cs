@@ -12,7 +12,8 @@ namespace UnityEngine
     public static class Host
     {
         // Input and output of the host: keys held, touches, the clicked GUI button, the screen that
-        // the last frame's OnGUI drew, the one-shot sounds asked for, the URL opened, the quit.
+        // the last frame's OnGUI drew, the one-shot sounds asked for, the URL opened, the quit, the
+        // live objects of the scene.
         public static List<KeyCode> keys = new List<KeyCode>();
         public static List<Touch> touches = new List<Touch>();
         public static string click;
@@ -25,7 +26,7 @@ namespace UnityEngine
 
         internal static string nextScene;
         internal static List<string> sceneNames = new List<string>();
-        internal static List<GameObject> objects = new List<GameObject>();
+        public static List<GameObject> objects = new List<GameObject>();
         static Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static List<Routine> routines = new List<Routine>();
         static Dictionary<Object, double> dues = new Dictionary<Object, double>();
