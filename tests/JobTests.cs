@@ -73,16 +73,21 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_KickComboThenAJumpKick()
+    public void J04_KickComboHitsAndItsLastKickLeaps()
     {
         Play.New();
         Play.MeetEnemy();
-        for (int i = 0; i < 6; i++)
+        for (int i = 1; i <= 5; i++)
+        {
             Play.Do("press Kick 2", "wait 18");
-        Assert.True(Play.Enemy(0).CurrentEnemyBlood < 100);
-        Play.Do("press Kick 2");
+            Assert.Equal(0, Play.Player.transform.position.y);
+        }
+        Assert.Equal(79, Play.Enemy(0).CurrentEnemyBlood);
+        Play.Do("press Kick 2", "wait 10");
+        Assert.Equal("kick6", Play.State(Play.Action));
+        Assert.True(Play.Player.transform.position.y > 0.5f);
+        Play.Do("wait 10", "key K 2", "wait 2");
         Assert.Equal("kick1", Play.State(Play.Action));
-        Assert.True(Play.Player.transform.position.y > 0.3f);
     }
 
     [Fact]
