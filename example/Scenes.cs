@@ -62,6 +62,7 @@ public static class Scenes
         beam.bg3 = action.bg3 = bg[2];
 
         action.minBound = Make("MinBound", -10, 0);
+        Box(action.minBound, 0, 0, 1, 20, false);
         action.colliderCamera = minBoundCamera;
         action.hitRate = 10;
         action.hitRateLight = 3;
@@ -111,14 +112,14 @@ public static class Scenes
         buttonAction.rocketBlue = Mover<Rocket>("rocketBlue", 0.8f, 0.5f, 0.5f);
         camera.AddComponent<SmoothFollow>().target = player.transform;
 
-        // Enemies along the ground, enough for 38 kills.
+        // Enemies along the ground, enough for 38 kills; trigger boxes, so they don't stop the player.
         for (int i = 0; i < 40; i++)
         {
             GameObject enemy = Make("Enemy" + i, 8 + 6 * i, 0);
             enemy.tag = "Enemy";
             Add<EnemyControl>(enemy);
             Animate(enemy, "Idle 1 loop, Run 0.6 loop, Head Stomach 0.4, Floor 0.8, GetUp 0.5, PlayerDie 1");
-            Box(enemy, 0, 0.8f, 0.8f, 1.6f, false);
+            Box(enemy, 0, 0.8f, 0.8f, 1.6f, true);
         }
     }
 

@@ -36,7 +36,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_MovingRunsFacesAndTheCameraFollowsExceptAtTheLeftEdge()
+    public void J02_MovingRunsFacesAndTheCameraFollowsExceptAtTheLeftEdgeWall()
     {
         Play.New();
         Transform camera = Camera.main.transform;
@@ -45,8 +45,12 @@ public class JobTests
         Assert.Equal(-15, LineScript.distance);
         Assert.True(SmoothFollow.isBounded);
         float x = camera.position.x;
-        Play.Do("key A 10");
+        Play.Do("key A 120");
+        float wall = Play.Player.transform.position.x;
+        Play.Do("key A 60");
         Assert.Equal(x, camera.position.x);
+        Assert.Equal(wall, Play.Player.transform.position.x);
+        Assert.InRange(x - wall, 6, 8);
         Play.Do("press Right 60", "key D 60");
         Assert.Equal("Run", Play.State(Play.Action));
         Assert.Equal(15, LineScript.distance);
