@@ -383,10 +383,12 @@ public class PlayerAction : MonoBehaviour
             }
             else if (ButtonAction.listWeapon[ButtonAction.weaponIndex] <= 6)
             {
-                // Melee weapons (ids 1 to 6) land like a fist hit, with the sword blood and damage.
+                // Melee weapons (ids 1 to 6) land like a fist hit, with the sword blood and damage;
+                // each hit that lands wears one unit of the weapon's energy.
                 col.gameObject.GetComponentInChildren<EnemyControl>().isHead = true;
                 InstanceBloodSword(col.transform, 1, 0.8f);
                 col.gameObject.GetComponentInChildren<EnemyControl>().CurrentEnemyBlood -= damageSword1;
+                ButtonAction.listWeaponEnergy[ButtonAction.weaponIndex]--;
                 CurrenManaPower+=2;
             }
 

@@ -136,7 +136,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_MeleeWeaponHurtsAnEnemy()
+    public void J08_MeleeWeaponHurtsAnEnemyAndWears()
     {
         Play.New();
         Play.Do("click ChangeWeapon");
@@ -145,6 +145,7 @@ public class JobTests
         Assert.Equal("sword1", Play.State(Play.Action));
         Assert.Equal(70, Play.Enemy(0).CurrentEnemyBlood);
         Assert.Equal("Head", Play.State(Play.Enemy(0)));
+        Assert.Equal(24, ButtonAction.listWeaponEnergy[1]);
     }
 
     [Fact]

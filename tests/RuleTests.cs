@@ -32,6 +32,24 @@ public class RuleTests
     }
 
     [Fact]
+    public void AWornMeleeWeaponDoesNotSwingAndAPressBuysEnergyWithWholeUnits()
+    {
+        Play.New();
+        Play.Do("click ChangeWeapon");
+        ButtonAction.listWeaponEnergy[1] = 0;
+        ButtonAction.goldTotal = 29;
+        Play.Do("press Punch 2", "wait 10");
+        Assert.Equal("Idle", Play.State(Play.Action));
+        Assert.True(Play.Heard("plash"));
+        Assert.Equal(0, ButtonAction.listWeaponEnergy[1]);
+        Assert.Equal(29, ButtonAction.goldTotal);
+        ButtonAction.goldTotal = 95;
+        Play.Do("press Punch 2");
+        Assert.Equal(3, ButtonAction.listWeaponEnergy[1]);
+        Assert.Equal(5, ButtonAction.goldTotal);
+    }
+
+    [Fact]
     public void ADeadPlayerCannotChangeWeaponOrPause()
     {
         Play.New();
