@@ -158,13 +158,12 @@ public static class Scenes
         return script;
     }
 
-    static BoxCollider2D Box(GameObject g, float x, float y, float width, float height, bool trigger)
+    static void Box(GameObject g, float x, float y, float width, float height, bool trigger)
     {
         BoxCollider2D box = g.AddComponent<BoxCollider2D>();
         box.center = new Vector2(x, y);
         box.size = new Vector2(width, height);
         box.isTrigger = trigger;
-        return box;
     }
 
     // "name name ... length [loop], ...": the first state is the entry state.

@@ -15,7 +15,6 @@ public class EnemyControl : MonoBehaviour
     public bool isBack = false;
     public bool isBulletDamage = false;
 
-    public int maxEnemyBlood = 100;
     public int CurrentEnemyBlood = 100;
     public int damageBullet = 10;
     public int gold = 50;
@@ -36,7 +35,6 @@ public class EnemyControl : MonoBehaviour
     {
         _animator = GetComponent<Animator>();
         player = GameObject.Find("Player");
-        CurrentEnemyBlood = maxEnemyBlood;
     }
 
     void OnTriggerEnter2D(Collider2D col)

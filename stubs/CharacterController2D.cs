@@ -24,10 +24,10 @@ public class CharacterController2D : MonoBehaviour
         if (own && deltaMovement.x != 0)
         {
             Rect a = own.box;
-            foreach (GameObject g in Host.objects.ToArray())
+            foreach (GameObject g in Host.objects)
             {
                 BoxCollider2D wall = g.GetComponent<BoxCollider2D>();
-                if (!g || g == gameObject || !wall || wall.isTrigger)
+                if (g == gameObject || !wall || wall.isTrigger)
                     continue;
                 Rect b = wall.box;
                 bool leftOf = a.x + a.width / 2 < b.x + b.width / 2;
