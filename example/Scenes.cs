@@ -56,7 +56,7 @@ public static class Scenes
         line.transform.parent = player.transform;
         LineScript beam = Add<LineScript>(line);
         line.AddComponent<LineRenderer>();
-        line.AddComponent<AudioSource>();
+        line.AddComponent<AudioSource>().clip = Asset<AudioClip>("laser");
         beam.bg1 = action.bg1 = bg[0];
         beam.bg2 = action.bg2 = bg[1];
         beam.bg3 = action.bg3 = bg[2];

@@ -122,6 +122,8 @@ public class BulletDestroyScript : MonoBehaviour
         transform.localScale = new Vector3(2.8f, 2.8f, 1f);
         _animator.Play(Animator.StringToHash("explore"));
         isExplore = true;
+        // The animator switches to the new state on its next update, a frame later.
+        yield return null;
         AnimatorStateInfo stateInfo = _animator.GetCurrentAnimatorStateInfo(0);
         if (stateInfo.IsName("explore"))
         {

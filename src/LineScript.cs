@@ -39,7 +39,9 @@ public class LineScript : MonoBehaviour
 
 		if (PlayerAction.showLine)
 		{
-			audio.Play();
+			// The sound starts once, on the frame the line appears.
+			if (!line.enabled)
+				audio.Play();
 
 			// extends the line from the origin towards the destination based on the draw speed
 			line.enabled = true;

@@ -583,10 +583,9 @@ public class PlayerAction : MonoBehaviour
                 // finger 0 has been over UI for 40 counted frames.
                 if (id == 1)
                 {
-                    if (countId >= 40)
+                    // With nothing selected (currentSelectedGameObject null) there is no name to read.
+                    if (countId >= 40 && UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject != null)
                     {
-                        // currentSelectedGameObject can be null when nothing is selected, and then
-                        // reading .name throws.
                         if (UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name == "Kick")
                         {
                             isFlyKick = true;
@@ -618,7 +617,7 @@ public class PlayerAction : MonoBehaviour
                 }
             }
 
-            if (t.phase == TouchPhase.Moved)
+            if (t.phase == TouchPhase.Moved && UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject != null)
             {
                 if (UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name == "Right")
                 {
@@ -659,8 +658,7 @@ public class PlayerAction : MonoBehaviour
                     normalizedHorizontalSpeed = 0.2f;
                 }
 
-                // A new PlayHit coroutine starts on every frame the flag stays set, until the
-                // first one to finish clears it.
+                // PlayHit plays one reaction at a time and clears the flag when it ends.
                 StartCoroutine(PlayHit("Stomach", 1));
             }
             else if (isHead)
@@ -1035,25 +1033,23 @@ public class PlayerAction : MonoBehaviour
         {
             if (stateInfoBox.IsName("power")) {
                 // The power effect spawns in the 0.20 to 0.21 window of the animation, and
-                // countPower keeps it to one spawn per cast; the sound plays on every frame inside
-                // the window.
+                // countPower keeps it and its sound to one per cast.
                 if (stateInfoBox.normalizedTime >= 0.2f && stateInfoBox.normalizedTime < 0.21f) {
                     countPower++;
                     if (countPower == 1) {
                         InstancePower(this.transform.localPosition);
+                        audio.PlayOneShot(powerSound);
                     }
                     showLine = true;
-                    audio.PlayOneShot(powerSound);
                 } else if (stateInfoBox.normalizedTime > 0.8f) {
                     showLine = false;
                 }
             } else if (stateInfoBox.IsName("thunder"))
             {
                 countPower++;
-                // The thunder sound plays on every frame the thunder state lasts, while the bolts
-                // spawn only once.
-                audio.PlayOneShot(thunderSound2);
+                // The thunder sound plays and the bolts spawn once per cast.
                 if (countPower==1){
+                    audio.PlayOneShot(thunderSound2);
                     InstanceThunder(this.transform.localPosition);
                 }
             }
@@ -1502,6 +1498,11 @@ public class PlayerAction : MonoBehaviour
     #region playDie and playHit
     IEnumerator PlayHit(string animName, int kind)
     {
+        if (isHitPlaying)
+        {
+            yield break;
+        }
+        isHitPlaying = true;
         _animator.Play(Animator.StringToHash(animName));
         AnimatorStateInfo stateInfo = _animator.GetCurrentAnimatorStateInfo(0);
         // The hit flag stays set for the clip plus 0.65 s, and death is checked only after that.
@@ -1530,10 +1531,12 @@ public class PlayerAction : MonoBehaviour
                 StartCoroutine(PlayerDie());
             }
         }
+        isHitPlaying = false;
 
 
     }
     private bool isHitEnd = false;
+    private bool isHitPlaying = false;
     private bool isKickEnd = false;
     private bool isJumbKick = false;
     private IEnumerator PlayerDie()

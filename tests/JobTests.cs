@@ -118,6 +118,13 @@ public class JobTests
         Assert.Equal("kickfly", Play.State(Play.Action));
         Play.Do("wait 60", "press Right 45 Punch");
         Assert.Equal("hitfly", Play.State(Play.Action));
+        // A finger moving and a second one over the UI with nothing selected don't stop the moves.
+        Host.touches.Add(new Touch { fingerId = 0, phase = TouchPhase.Moved });
+        Host.touches.Add(new Touch { fingerId = 1, phase = TouchPhase.Stationary });
+        Play.Do("key D 50");
+        float x = Play.Player.transform.position.x;
+        Play.Do("key D 10");
+        Assert.True(Play.Player.transform.position.x > x);
     }
 
     [Fact]
@@ -245,7 +252,8 @@ public class JobTests
         }
         Assert.True(beam);
         Assert.True(Play.Enemy(0).CurrentEnemyBlood <= 90);
-        Assert.True(Play.Heard("powerSound"));
+        Assert.Equal(1, Play.Times("powerSound"));
+        Assert.Equal(1, Play.Times("laser"));
     }
 
     [Fact]
@@ -259,6 +267,7 @@ public class JobTests
         Assert.Equal(2, Play.Count("thunderRed(Clone)"));
         Play.Do("wait 60");
         Assert.Equal(90, Play.Enemy(0).CurrentEnemyBlood);
+        Assert.Equal(1, Play.Times("thunderSound2"));
         Play.Do("wait 150");
         Assert.Equal(0, Play.Count("thunderRed(Clone)"));
     }
@@ -302,10 +311,21 @@ public class JobTests
     public void J16_PlayerHurtToDeathGetsTheGameOverScreen()
     {
         Play.New();
+        // A hit plays its reaction once while its flag stays set (Head 0.4 s, flag 1.05 s).
+        Play.Action.isHead = true;
+        int head = 0;
+        for (int i = 0; i < 70; i++)
+        {
+            Play.Do("wait 1");
+            head += Play.State(Play.Action) == "Head" ? 1 : 0;
+        }
+        Assert.InRange(head, 20, 26);
+        Assert.False(Play.Action.isHead);
         Play.MeetEnemy();
         Play.Action.CurrenBlood = 20;
         Play.Do("wait 240");
         Assert.True(PlayerAction.isDestroy);
+        Assert.Equal(1, Play.Times("playerDie"));
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("label X   0", Host.screen);
         Assert.Contains("texture gameOver", Host.screen);

@@ -61,6 +61,11 @@ static class Play
         return Host.sounds.Exists(c => c.name == clip);
     }
 
+    public static int Times(string clip)
+    {
+        return Host.sounds.FindAll(c => c.name == clip).Count;
+    }
+
     // Runs right to the first enemy and lets it come into reach.
     public static void MeetEnemy()
     {

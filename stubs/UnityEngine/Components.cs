@@ -97,7 +97,7 @@ namespace UnityEngine
         }
     }
 
-    // No sound device: it only records what was asked (one-shots go to Host.sounds).
+    // No sound device: it only records what was asked (each Play and one-shot goes to Host.sounds).
     public class AudioSource : Component
     {
         public AudioClip clip;
@@ -107,6 +107,7 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
+            Host.sounds.Add(clip);
         }
 
         public void Pause()

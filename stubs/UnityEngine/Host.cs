@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Host
     {
         // Input and output of the host: keys held, touches, the clicked GUI button, the screen that
-        // the last frame's OnGUI drew, the one-shot sounds asked for, the URL opened, the quit, the
+        // the last frame's OnGUI drew, the sounds asked for, the URL opened, the quit, the
         // live objects of the scene.
         public static List<KeyCode> keys = new List<KeyCode>();
         public static List<Touch> touches = new List<Touch>();
