@@ -58,7 +58,7 @@ static class Play
 
     public static bool Heard(string clip)
     {
-        return Host.sounds.Exists(c => c.name == clip);
+        return Times(clip) > 0;
     }
 
     public static int Times(string clip)
