@@ -71,7 +71,7 @@ public class ButtonAction : MonoBehaviour {
     public GameObject rocketRed;
     public GameObject rocketBlue;
     private bool isRestart;
-    private int isChoose;
+    private int chosenColor;
     private bool isChangeMusic;
 
 
@@ -655,13 +655,13 @@ public class ButtonAction : MonoBehaviour {
 
             // The colour is chosen on the first frame and only applied from the next one.
             // Random.Range with 4 as its exclusive top gives 1, 2 or 3.
-            if (isChoose == 0)
+            if (chosenColor == 0)
             {
-                isChoose = Random.Range(1, 4);
+                chosenColor = Random.Range(1, 4);
             }
             else
             {
-                switch (isChoose)
+                switch (chosenColor)
                 {
                     case 1:
                         GUI.backgroundColor = Color.red;
@@ -687,7 +687,7 @@ public class ButtonAction : MonoBehaviour {
                 PlayerPrefs.DeleteAll();
                 Time.timeScale = 1;
                 isRestart = false;
-                isChoose = 0;
+                chosenColor = 0;
                 audio.PlayOneShot(quitClick, 1.0f);
                 PlayerPrefs.SetInt("ShowApp", 1);
                 StartCoroutine(ReloadLevel("Backscreen"));
@@ -699,9 +699,9 @@ public class ButtonAction : MonoBehaviour {
                 isRestart = false;
                 // Passes the chosen colour to Fade before the reload, since this object's state is
                 // lost with the scene.
-                if (isChoose != 0) 
+                if (chosenColor != 0) 
                 {
-                    switch (isChoose)
+                    switch (chosenColor)
                     {
                         case 1:
                             Fade.backgroundColor = 1;
@@ -714,7 +714,7 @@ public class ButtonAction : MonoBehaviour {
                             break;
                     }
                 }
-                isChoose = 0;
+                chosenColor = 0;
                 audio.PlayOneShot(restartClick, 1.0f);
                 StartCoroutine(ReloadLevel("AngerStick"));
             }
@@ -722,7 +722,7 @@ public class ButtonAction : MonoBehaviour {
             if (GUI.Button(new Rect(Screen.width / 2 - Screen.width / 10, Screen.height / 2 - Screen.height / 8, Screen.width / 5, Screen.height / 10), "RESUME"))
             {
                 isRestart = false;
-                isChoose = 0;
+                chosenColor = 0;
                 Time.timeScale = 1;
                 audio.PlayOneShot(resumeClick, 1.0f);
                 audio.Play();
@@ -739,13 +739,13 @@ public class ButtonAction : MonoBehaviour {
 
             GUIStyle buttonStyle = GUI.skin.button;
 
-            if (isChoose == 0)
+            if (chosenColor == 0)
             {
-                isChoose = Random.Range(1, 4);
+                chosenColor = Random.Range(1, 4);
             }
             else 
             {
-                switch (isChoose)
+                switch (chosenColor)
                 {
                     case 1:
                         GUI.backgroundColor = Color.red;
@@ -779,7 +779,7 @@ public class ButtonAction : MonoBehaviour {
                 PlayerAction.isDestroy = false;
                 isEnd = true;
                 isRestart = false;
-                isChoose = 0;
+                chosenColor = 0;
                 audio.PlayOneShot(quitClick, 1.0f);
                 PlayerPrefs.SetInt("ShowApp", 1);
                 StartCoroutine(ReloadLevel("Backscreen"));
@@ -790,9 +790,9 @@ public class ButtonAction : MonoBehaviour {
                 PlayerAction.isDestroy = false;
                 isEnd = true;
                 isRestart = false;
-                if (isChoose != 0)
+                if (chosenColor != 0)
                 {
-                    switch (isChoose)
+                    switch (chosenColor)
                     {
                         case 1:
                             Fade.backgroundColor = 1;
@@ -805,7 +805,7 @@ public class ButtonAction : MonoBehaviour {
                             break;
                     }
                 }
-                isChoose = 0;
+                chosenColor = 0;
                 audio.PlayOneShot(restartClick, 1.0f);
                 StartCoroutine(ReloadLevel("AngerStick"));
             }
@@ -840,9 +840,9 @@ public class ButtonAction : MonoBehaviour {
             // The score line stays empty until the colour has been chosen on the next frame.
             string topScore = string.Empty;
 
-            if (isChoose != 0) 
+            if (chosenColor != 0) 
             {
-                switch (isChoose)
+                switch (chosenColor)
                 {
                     case 1:
                         topScore = "<color=red>" + "SCORE" + "  :  " + enemyTotal + "</color>";
