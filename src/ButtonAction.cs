@@ -363,7 +363,7 @@ public class ButtonAction : MonoBehaviour {
                     // enemies the angles are 0, 20 and 40.
                     rocketRotation.y =( i)*20;
                     rocketRed.transform.localRotation = Quaternion.Euler(rocketRotation);
-                    GameObject rocketRedObject = (GameObject)Instantiate(rocketRed, player.transform.position, rocketRed.transform.localRotation);
+                    Instantiate(rocketRed, player.transform.position, rocketRed.transform.localRotation);
                 }
                 else
                 {
@@ -372,7 +372,7 @@ public class ButtonAction : MonoBehaviour {
                     Vector3 rocketRotation = rocketRed.transform.localRotation.eulerAngles;
                     rocketRotation.y = (i) * 20;
                     rocketBlue.transform.localRotation = Quaternion.Euler(rocketRotation);
-                    GameObject rocketBlueObject = (GameObject)Instantiate(rocketBlue, player.transform.position, rocketBlue.transform.localRotation);
+                    Instantiate(rocketBlue, player.transform.position, rocketBlue.transform.localRotation);
                 }
             }
         }

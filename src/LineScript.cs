@@ -65,7 +65,7 @@ public class LineScript : MonoBehaviour
 					BoxCollider2D shot = this.gameObject.AddComponent<BoxCollider2D>();
 					// Integer division places two colliders at each offset: count 0 and 1 sit at x
 					// 0, count 2 and 3 at x 1, and so on up to x 5 for the twelfth.
-					shot.center = new Vector2((float)(count / 2), 0);
+					shot.center = new Vector2(count / 2, 0);
 					shot.size = new Vector2(1, 1);
 					shot.isTrigger = true;
 					
