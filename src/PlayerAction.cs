@@ -101,10 +101,10 @@ public class PlayerAction : MonoBehaviour
         get { return currentMana; }
         set
         {
-            // Values below 100 are stored as-is; the bar and the coroutine reset only happen when
+            // Values below maxMana are stored as-is; the bar and the coroutine reset only happen when
             // the value reaches exactly 0 after a full charge has started both flashing
             // coroutines.
-            if (value < 100)
+            if (value < maxMana)
             {
                 currentMana = value;
                 if (manaPowerIEnumerator != null && punchPowerIEnumerator != null && value == 0)
@@ -123,9 +123,9 @@ public class PlayerAction : MonoBehaviour
             }
             else
             {
-                // Any value of 100 or more is clamped to 100, and the flashing starts only once
+                // Any value of maxMana or more is clamped to maxMana, and the flashing starts only once
                 // per full charge, guarded by isShowMaxMana.
-                currentMana = 100;
+                currentMana = maxMana;
                 if (!isShowMaxMana)
                 {
                     isShowMaxMana = true;
@@ -251,8 +251,8 @@ public class PlayerAction : MonoBehaviour
         // right.
         maxXvalueMana = (manaTransform.localPosition.x + manaTransform.rect.width);
         energyPercent.text = string.Empty;
-        // Mana starts full: setting 100 here starts the full-mana flashing at spawn.
-        CurrenManaPower = 100;
+        // Mana starts full: setting maxMana here starts the full-mana flashing at spawn.
+        CurrenManaPower = maxMana;
     }
 
     void onTriggerEnterEvent(Collider2D col)
@@ -911,7 +911,7 @@ public class PlayerAction : MonoBehaviour
             else if (isPower || Input.GetKey(KeyCode.I))
             {
                 // A power move needs full mana.
-                if (CurrenManaPower == 100)
+                if (CurrenManaPower == maxMana)
                 {
                     bg1.color = Color.red;
                     bg2.color = Color.red;
@@ -926,7 +926,7 @@ public class PlayerAction : MonoBehaviour
             }
             else if (isThunder || Input.GetKey(KeyCode.U))
             {
-                if (CurrenManaPower == 100)
+                if (CurrenManaPower == maxMana)
                 {
                     bg1.color = Color.black;
                     bg2.color = Color.black;
@@ -939,7 +939,7 @@ public class PlayerAction : MonoBehaviour
             }
             else if (isFireKick || Input.GetKey(KeyCode.F))
             {
-                if (CurrenManaPower == 100)
+                if (CurrenManaPower == maxMana)
                 {
                     bg1.color = Color.yellow;
                     bg2.color = Color.yellow;
