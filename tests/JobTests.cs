@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job (J1-J19 of the design), through the example's scenes and commands.
+// One test a job, through the example's scenes and commands.
 public class JobTests
 {
     [Fact]
-    public void J01_StartResetsListsAndShowsFullBars()
+    public void StartResetsListsAndShowsFullBars()
     {
         ButtonAction.goldTotal = 99;
         ButtonAction.enemyTotal = 7;
@@ -36,7 +36,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_MovingRunsFacesAndTheCameraFollowsExceptAtTheLeftEdgeWall()
+    public void MovingRunsFacesAndTheCameraFollowsExceptAtTheLeftEdgeWall()
     {
         Play.New();
         Transform camera = Camera.main.transform;
@@ -59,7 +59,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_FistComboHitsStomachHeadThenFloors()
+    public void FistComboHitsStomachHeadThenFloors()
     {
         Play.New();
         Play.MeetEnemy();
@@ -77,7 +77,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_KickComboHitsAndItsLastKickLeaps()
+    public void KickComboHitsAndItsLastKickLeaps()
     {
         Play.New();
         Play.MeetEnemy();
@@ -95,7 +95,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_JumpRollKickNeedsAMoveOrL()
+    public void JumpRollKickNeedsAMoveOrL()
     {
         Play.New();
         Play.Do("press Jump 2");
@@ -111,7 +111,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_SecondFingerFliesAKickOrAHit()
+    public void SecondFingerFliesAKickOrAHit()
     {
         Play.New();
         Play.Do("press Right 45 Kick");
@@ -128,7 +128,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_ChangeWeaponShowsItsSpriteAndWrapsToTheSword()
+    public void ChangeWeaponShowsItsSpriteAndWrapsToTheSword()
     {
         Play.New();
         Image weapon = GameObject.Find("WeaponImage").GetComponent<Image>();
@@ -143,7 +143,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_MeleeWeaponHurtsAnEnemyAndWears()
+    public void MeleeWeaponHurtsAnEnemyAndWears()
     {
         Play.New();
         Play.Do("click ChangeWeapon");
@@ -156,7 +156,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_PistolBulletFliesHurtsAndEndsAtTheCameraEdge()
+    public void PistolBulletFliesHurtsAndEndsAtTheCameraEdge()
     {
         Play.New();
         for (int i = 0; i < 7; i++)
@@ -172,7 +172,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_RifleFiresWhileHeld()
+    public void RifleFiresWhileHeld()
     {
         Play.New();
         for (int i = 0; i < 13; i++)
@@ -184,7 +184,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_BombFliesInAnArcAndFloorsEnemiesWhereItExplodes()
+    public void BombFliesInAnArcAndFloorsEnemiesWhereItExplodes()
     {
         Play.New();
         for (int i = 0; i < 12; i++)
@@ -206,7 +206,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_RocketsMarkEveryEnemyAndFlyToThem()
+    public void RocketsMarkEveryEnemyAndFlyToThem()
     {
         Play.New();
         for (int i = 0; i < 14; i++)
@@ -222,7 +222,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_EmptyGunBuysAmmoWithGold()
+    public void EmptyGunBuysAmmoWithGold()
     {
         Play.New();
         for (int i = 0; i < 7; i++)
@@ -238,7 +238,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_PowerBeamEmptiesManaAndHurtsEnemiesInFront()
+    public void PowerBeamEmptiesManaAndHurtsEnemiesInFront()
     {
         Play.New();
         Play.Do("press Right 25", "wait 5", "key I 1");
@@ -257,7 +257,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_ThunderCastsBoltsThatHurtEnemies()
+    public void ThunderCastsBoltsThatHurtEnemies()
     {
         Play.New();
         Play.Do("key U 1");
@@ -273,7 +273,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_FireKickSendsFireThatBurnsOut()
+    public void FireKickSendsFireThatBurnsOut()
     {
         Play.New();
         Play.Do("press Right 25", "wait 5", "key F 1", "wait 10");
@@ -289,7 +289,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_EnemyRunsStrikesReelsAndDies()
+    public void EnemyRunsStrikesReelsAndDies()
     {
         Play.New();
         EnemyControl enemy = Play.Enemy(0);
@@ -308,7 +308,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_PlayerHurtToDeathGetsTheGameOverScreen()
+    public void PlayerHurtToDeathGetsTheGameOverScreen()
     {
         Play.New();
         // A hit plays its reaction once while its flag stays set (Head 0.4 s, flag 1.05 s).
@@ -338,7 +338,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_PauseMenuResumesOrRestartsInTheChosenColour()
+    public void PauseMenuResumesOrRestartsInTheChosenColour()
     {
         Play.New();
         Play.Do("click Restart", "wait 1");
@@ -357,7 +357,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_QuitShowsTheAdAndEndsTheProgram()
+    public void QuitShowsTheAdAndEndsTheProgram()
     {
         Play.New();
         StringWriter output = new StringWriter();
@@ -372,7 +372,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_MusicChangesAt38Kills()
+    public void MusicChangesAt38Kills()
     {
         Play.New();
         ButtonAction.enemyTotal = 37;
